@@ -523,7 +523,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static sbyte* StringCharAt(std.ct* self, uint _Off)
     {
-        return BioSmartLibSDK.dbe((std.ea*)self) + _Off;
+        return BioSmartLibSDK.bbp((std.ea*)self) + _Off;
     }
 
     internal unsafe static std.dq* GetInnerContainer(std.iy* self)
@@ -787,7 +787,7 @@ internal partial class BioSmartLibSDK
         // Slots are addressed relative to the stored front offset, so position 0 is the front
         // element.
         uint off = *BioSmartLibSDK.DequeOffsetRef(self) + _Pos;
-        return BioSmartLibSDK.cdg(data, off);
+        return BioSmartLibSDK.cbj(data, off);
     }
 
     internal unsafe static uint* DequeSizeValue(std.je* self)

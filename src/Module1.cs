@@ -1,10 +1,10 @@
-internal partial class Module1
+internal partial class BioSmartLibSDK
 {
     internal static unsafe std.ka* cfa(std.ka* a, std._Exact_args_t __unnamed000, std.jc* _This_arg, int* b)
     {
         int* c = bdz(b);
         cfe((std.kc*)a, default(std._Exact_args_t), c);
-        cfb((std.kb*)((nint)a + 4), bzn(_This_arg));
+        cfb((std.kb*)((nint)a + 4), ForwardBoolRef(_This_arg));
         return a;
     }
 
@@ -20,7 +20,7 @@ internal partial class Module1
 
     internal static unsafe std.kc* cfe(std.kc* a, std._Exact_args_t __unnamed000, int* _This_arg)
     {
-        ceo((std.cr*)a, default(std._Exact_args_t));
+        FunctionBaseInit((std.cr*)a, default(std._Exact_args_t));
         cfh((std.kd*)a, bdz(_This_arg));
         return a;
     }
@@ -66,7 +66,7 @@ internal partial class Module1
 
     internal static unsafe TiXmlElement * att(TiXmlNode * a)
     {
-        return dbz(a);
+        return dby(a);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -158,7 +158,7 @@ internal partial class Module1
 
     internal static unsafe void cgg(CMainFrame *a, std.ct* barcode)
     {
-        bxy(barcode);
+        SetBarcode(barcode);
     }
 
     /// <summary>
@@ -339,7 +339,7 @@ internal partial class Module1
 
     internal static unsafe std.kl* chr(std.kl* a, std._Exact_args_t __unnamed000, i.__l19.kg* _This_arg)
     {
-        ceo((std.cr*)a, default(std._Exact_args_t));
+        FunctionBaseInit((std.cr*)a, default(std._Exact_args_t));
         chv((std.kq*)a, cgn(_This_arg));
         return a;
     }
@@ -353,7 +353,7 @@ internal partial class Module1
 
     internal static unsafe std.kk* cht(std.kk* a, std._Exact_args_t __unnamed000, i.__l2.kh* _This_arg)
     {
-        ceo((std.cr*)a, default(std._Exact_args_t));
+        FunctionBaseInit((std.cr*)a, default(std._Exact_args_t));
         chx((std.kr*)a, cgp(_This_arg));
         return a;
     }
@@ -621,7 +621,7 @@ internal partial class Module1
         // The length is read from offset 16 of the string object and bounds the search that starts
         // at _Off.
         uint length = (uint)(*(int*)((nint)a + 16));
-        return ckl(bbp((std.ea*)a), length, _Off, _Ch);
+        return bzz(bbp((std.ea*)a), length, _Off, _Ch);
     }
 
     /// <summary>
@@ -636,7 +636,7 @@ internal partial class Module1
     {
         sbyte* l_ptr;
         uint length = atp(suffix);
-        l_ptr = ato(suffix);
+        l_ptr = ckx(suffix);
         return ckv(a, l_ptr, length);
     }
 
@@ -686,7 +686,7 @@ internal partial class Module1
     {
         sbyte* l_ptr;
         uint length = atp(copy);
-        l_ptr = atr(copy);
+        l_ptr = ckx(copy);
         return cku(a, l_ptr, length);
     }
 
