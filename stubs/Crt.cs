@@ -12,11 +12,17 @@ internal partial class BioSmartLibSDK
     [DllImport("libc", EntryPoint = "mmap")]
     private static extern unsafe void* l_mmap(void* addr, nuint length, int prot, int flags, int fd, nint offset);
 
-    // 256 MB of address space, reserved once; pages are given memory by the system when first touched.
+    // 256 MB of address space, reserved on first use (whatever static field of the module class asks
+    // first); pages are given memory by the system when first touched.
     private const uint l_heapSize = 0x10000000;
-    private static nint l_heapBase = l_reserve();
-    private static uint l_heapTop = 16;
-    private static readonly Dictionary<uint, Stack<uint>> l_freeBlocks = new Dictionary<uint, Stack<uint>>();
+
+    private static class l_Heap
+    {
+        internal static readonly nint Base = l_reserve();
+        internal static uint Top = 16;
+        internal static readonly Dictionary<uint, Stack<uint>> FreeBlocks = new Dictionary<uint, Stack<uint>>();
+        internal static readonly Dictionary<string, nint> Literals = new Dictionary<string, nint>();
+    }
 
     private static unsafe nint l_reserve()
     {
@@ -39,19 +45,19 @@ internal partial class BioSmartLibSDK
     {
         uint l_size = (size + 15) & ~7u;
         uint l_off;
-        lock (l_freeBlocks)
+        lock (l_Heap.FreeBlocks)
         {
-            if (l_freeBlocks.TryGetValue(l_size, out Stack<uint> l_list) && l_list.Count != 0)
+            if (l_Heap.FreeBlocks.TryGetValue(l_size, out Stack<uint> l_list) && l_list.Count != 0)
                 l_off = l_list.Pop();
             else
             {
-                if (l_heapTop + l_size > l_heapSize)
+                if (l_Heap.Top + l_size > l_heapSize)
                     return null;
-                l_off = l_heapTop;
-                l_heapTop += l_size;
+                l_off = l_Heap.Top;
+                l_Heap.Top += l_size;
             }
         }
-        byte* l = (byte*)(l_heapBase + l_off);
+        byte* l = (byte*)(l_Heap.Base + l_off);
         new Span<byte>(l, (int)l_size).Clear();
         *(uint*)l = l_size;
         return l + 8;
@@ -63,11 +69,30 @@ internal partial class BioSmartLibSDK
             return;
         byte* l = (byte*)p - 8;
         uint l_size = *(uint*)l;
-        lock (l_freeBlocks)
+        lock (l_Heap.FreeBlocks)
         {
-            if (!l_freeBlocks.TryGetValue(l_size, out Stack<uint> l_list))
-                l_freeBlocks[l_size] = l_list = new Stack<uint>();
-            l_list.Push((uint)((nint)l - l_heapBase));
+            if (!l_Heap.FreeBlocks.TryGetValue(l_size, out Stack<uint> l_list))
+                l_Heap.FreeBlocks[l_size] = l_list = new Stack<uint>();
+            l_list.Push((uint)((nint)l - l_Heap.Base));
+        }
+    }
+
+    /// <summary>
+    /// A string literal of the native program: its text, NUL-terminated, at one fixed address in the
+    /// low heap.
+    /// </summary>
+    internal static unsafe sbyte* StringLiteral(string s)
+    {
+        lock (l_Heap.Literals)
+        {
+            if (!l_Heap.Literals.TryGetValue(s, out nint l))
+            {
+                byte[] l_bytes = System.Text.Encoding.Latin1.GetBytes(s);
+                l = (nint)malloc((uint)l_bytes.Length + 1);
+                Marshal.Copy(l_bytes, 0, l, l_bytes.Length);
+                l_Heap.Literals[s] = l;
+            }
+            return (sbyte*)l;
         }
     }
 
