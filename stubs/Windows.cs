@@ -363,7 +363,8 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static unsafe void cja(CDialogEx* a)
     {
-        DestroyWindow(*(int*)((nint)a + 32));
+        if (*(int*)((nint)a + 32) != 0)
+            DestroyWindow(*(int*)((nint)a + 32));
         *(int*)((nint)a + 32) = 0;
     }
 
@@ -436,8 +437,8 @@ internal partial class BioSmartLibSDK
         if (cir(a, (uint)*(int*)((nint)a + 64), (CWnd*)*(int*)((nint)a + 68)) == 0)
             return -1;
         *(int*)((nint)a + 76) = 0;
-        int l_outer = System.Threading.Interlocked.Exchange(ref l_activeDialog, *(int*)((nint)a + 32));
         UpdateData(a, 0);
+        int l_outer = System.Threading.Interlocked.Exchange(ref l_activeDialog, *(int*)((nint)a + 32));
         tagMSG l_msg;
         while (*(int*)((nint)a + 76) == 0)
         {
