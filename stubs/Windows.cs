@@ -1,6 +1,10 @@
 // Stand-in for Win32, MFC, ATL, COM and GDI+: the types the program uses and the members it calls,
 // with a table of windows and one message queue in place of the Windows window manager.
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 [StructLayout(LayoutKind.Sequential, Size = 128)] internal struct CWnd { }
 [StructLayout(LayoutKind.Sequential, Size = 128)] internal struct CComboBox { }
@@ -86,13 +90,13 @@ internal partial class BioSmartLibSDK
         internal int obj, parent, id, sel = -1, check;
         internal bool visible;
         internal string text = "";
-        internal readonly System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>();
+        internal readonly List<string> items = new List<string>();
         internal delegate*<CWnd*, uint, uint, int, int> proc;
     }
 
-    private static readonly System.Collections.Generic.Dictionary<int, l_Window> l_windows = new System.Collections.Generic.Dictionary<int, l_Window>();
-    private static readonly System.Collections.Generic.Queue<tagMSG> l_queue = new System.Collections.Generic.Queue<tagMSG>();
-    private static readonly System.Collections.Generic.HashSet<int> l_trayIcons = new System.Collections.Generic.HashSet<int>();
+    private static readonly Dictionary<int, l_Window> l_windows = new Dictionary<int, l_Window>();
+    private static readonly Queue<tagMSG> l_queue = new Queue<tagMSG>();
+    private static readonly HashSet<int> l_trayIcons = new HashSet<int>();
     private static int l_lastWindow, l_focus, l_activeDialog, l_quitCode;
 
     internal const uint WM_SETFOCUS = 7, WM_SETTEXT = 12, WM_GETTEXT = 13, WM_GETTEXTLENGTH = 14, WM_QUIT = 18,
@@ -122,7 +126,7 @@ internal partial class BioSmartLibSDK
     {
         lock (l_windows)
         {
-            foreach (System.Collections.Generic.KeyValuePair<int, l_Window> l in new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, l_Window>>(l_windows))
+            foreach (KeyValuePair<int, l_Window> l in new List<KeyValuePair<int, l_Window>>(l_windows))
                 if (l.Key == hWnd || l.Value.parent == hWnd)
                     l_windows.Remove(l.Key);
         }
@@ -151,7 +155,7 @@ internal partial class BioSmartLibSDK
 
     internal static int SetFocus(int hWnd)
     {
-        return System.Threading.Interlocked.Exchange(ref l_focus, hWnd);
+        return Interlocked.Exchange(ref l_focus, hWnd);
     }
 
     internal static int GetFocus()
@@ -176,7 +180,7 @@ internal partial class BioSmartLibSDK
     {
         lock (l_windows)
         {
-            foreach (System.Collections.Generic.KeyValuePair<int, l_Window> l in l_windows)
+            foreach (KeyValuePair<int, l_Window> l in l_windows)
                 if (l.Value.parent == (int)hDlg && l.Value.id == nIDDlgItem)
                     return (HWND__*)l.Key;
         }
@@ -203,7 +207,7 @@ internal partial class BioSmartLibSDK
         lock (l_queue)
         {
             l_queue.Enqueue(new tagMSG { hwnd = (int)hWnd, message = Msg, wParam = wParam, lParam = lParam });
-            System.Threading.Monitor.PulseAll(l_queue);
+            Monitor.PulseAll(l_queue);
         }
         return 1;
     }
@@ -221,7 +225,7 @@ internal partial class BioSmartLibSDK
         lock (l_queue)
         {
             while (l_queue.Count == 0)
-                System.Threading.Monitor.Wait(l_queue);
+                Monitor.Wait(l_queue);
             *lpMsg = l_queue.Dequeue();
         }
         if (lpMsg->message != WM_QUIT)
@@ -258,7 +262,7 @@ internal partial class BioSmartLibSDK
                 case WM_GETTEXT:
                     if (wParam == 0)
                         return 0;
-                    int l_length = System.Math.Min(l.text.Length, (int)wParam - 1);
+                    int l_length = Math.Min(l.text.Length, (int)wParam - 1);
                     for (int l_i = 0; l_i < l_length; l_i++)
                         *(sbyte*)(lParam + l_i) = (sbyte)l.text[l_i];
                     *(sbyte*)(lParam + l_length) = 0;
@@ -294,7 +298,7 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe void SetUnhandledExceptionFilter(delegate*<_EXCEPTION_POINTERS*, int> lpTopLevelExceptionFilter)
     {
-        System.AppDomain.CurrentDomain.UnhandledException += (s, e) => lpTopLevelExceptionFilter(null);
+        AppDomain.CurrentDomain.UnhandledException += (s, e) => lpTopLevelExceptionFilter(null);
     }
 
     // MFC.
@@ -438,7 +442,7 @@ internal partial class BioSmartLibSDK
             return -1;
         *(int*)((nint)a + 76) = 0;
         UpdateData(a, 0);
-        int l_outer = System.Threading.Interlocked.Exchange(ref l_activeDialog, *(int*)((nint)a + 32));
+        int l_outer = Interlocked.Exchange(ref l_activeDialog, *(int*)((nint)a + 32));
         tagMSG l_msg;
         while (*(int*)((nint)a + 76) == 0)
         {
@@ -514,7 +518,7 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static void biz(int hr)
     {
-        throw new System.Runtime.InteropServices.COMException("ATL", hr);
+        throw new COMException("ATL", hr);
     }
 
     /// <summary>
@@ -549,7 +553,7 @@ internal partial class BioSmartLibSDK
             free((byte*)bstrString - 4);
     }
 
-    private static readonly System.Collections.Generic.Dictionary<nint, object> l_sections = new System.Collections.Generic.Dictionary<nint, object>();
+    private static readonly Dictionary<nint, object> l_sections = new Dictionary<nint, object>();
 
     private static unsafe object l_section(_RTL_CRITICAL_SECTION* a)
     {
@@ -563,12 +567,12 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe void EnterCriticalSection(_RTL_CRITICAL_SECTION* lpCriticalSection)
     {
-        System.Threading.Monitor.Enter(l_section(lpCriticalSection));
+        Monitor.Enter(l_section(lpCriticalSection));
     }
 
     internal static unsafe void LeaveCriticalSection(_RTL_CRITICAL_SECTION* lpCriticalSection)
     {
-        System.Threading.Monitor.Exit(l_section(lpCriticalSection));
+        Monitor.Exit(l_section(lpCriticalSection));
     }
 
     // CImage and GDI+. An image's stand-in (GpImage, and the HBITMAP of a CImage) is a low-heap
@@ -645,7 +649,7 @@ internal partial class BioSmartLibSDK
     }
 
     // The BMP encoder's class id, {557CF400-1A04-11D3-9A73-0000F81EF32E}.
-    private static readonly byte[] l_bmpEncoder = new System.Guid("557CF400-1A04-11D3-9A73-0000F81EF32E").ToByteArray();
+    private static readonly byte[] l_bmpEncoder = new Guid("557CF400-1A04-11D3-9A73-0000F81EF32E").ToByteArray();
 
     internal static unsafe Gdiplus.Status GdipGetImageEncodersSize(uint* numEncoders, uint* size)
     {
@@ -666,7 +670,7 @@ internal partial class BioSmartLibSDK
     }
 
     // An IStream's stand-in is a memory stream kept by its address.
-    internal static readonly System.Collections.Generic.Dictionary<nint, System.IO.MemoryStream> Streams = new System.Collections.Generic.Dictionary<nint, System.IO.MemoryStream>();
+    internal static readonly Dictionary<nint, MemoryStream> Streams = new Dictionary<nint, MemoryStream>();
 
     /// <summary>
     /// Writes the image as a 32-bit BMP to the stream.
@@ -677,11 +681,11 @@ internal partial class BioSmartLibSDK
             if (image == 0 || stream == null || !GuidEquals(clsidEncoder, (_GUID*)l_bmp))
                 return Gdiplus.Status.InvalidParameter;
         int l_width = *(int*)image, l_height = *(int*)(image + 4), l_bytes = l_width * l_height * 4;
-        System.IO.MemoryStream l;
+        MemoryStream l;
         lock (Streams)
             if (!Streams.TryGetValue((nint)stream, out l))
-                Streams[(nint)stream] = l = new System.IO.MemoryStream();
-        System.IO.BinaryWriter l_out = new System.IO.BinaryWriter(l);
+                Streams[(nint)stream] = l = new MemoryStream();
+        BinaryWriter l_out = new BinaryWriter(l);
         l_out.Write((ushort)0x4D42);
         l_out.Write(54 + l_bytes);
         l_out.Write(0);
@@ -694,7 +698,7 @@ internal partial class BioSmartLibSDK
         l_out.Write(0);
         l_out.Write(l_bytes);
         l_out.Write(new byte[16]);
-        l_out.Write(new System.ReadOnlySpan<byte>((void*)(image + 8), l_bytes));
+        l_out.Write(new ReadOnlySpan<byte>((void*)(image + 8), l_bytes));
         l_out.Flush();
         return Gdiplus.Status.Ok;
     }
