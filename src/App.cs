@@ -48,14 +48,6 @@ internal partial class BioSmartLibSDK
     internal static unsafe CRuntimeClass* cyo() { return (CRuntimeClass*)l_record(6, 24); }
     internal static unsafe CRuntimeClass* czo() { return (CRuntimeClass*)l_record(7, 24); }
 
-    internal static unsafe CMainFrame* CMainFrameInit(CMainFrame* a)
-    {
-        *(int*)((nint)a + 432) = 0;
-        *(int*)((nint)a + 436) = 0;
-        *(int*)((nint)a + 448) = 0;
-        return a;
-    }
-
     internal static unsafe HttpServer* HttpServerInit(HttpServer* a)
     {
         mg_mgr_init((mg_mgr*)((nint)a + 48));
@@ -236,7 +228,8 @@ internal partial class BioSmartLibSDK
     {
         theApp = (CDorraRioApp*)@new(220);
         SetUnhandledExceptionFilter(&OnUnhandledException);
-        CMainFrame* l_frame = CMainFrameInit((CMainFrame*)@new(452));
+        // The frame's members start zeroed, as its constructor leaves them.
+        CMainFrame* l_frame = (CMainFrame*)@new(452);
         *(int*)((nint)theApp + 28) = (int)l_frame;
         tagCREATESTRUCTA l_cs = default;
         if (cgc(l_frame, &l_cs) == 0)

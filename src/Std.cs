@@ -123,10 +123,7 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe std.ct* axn(std.ct* a, std.ct* _Right)
     {
-        *(sbyte*)a = 0;
-        *(int*)((nint)a + 16) = 0;
-        *(int*)((nint)a + 20) = 15;
-        return bkm(a, _Right);
+        return StringInit(a, bbp((std.ea*)_Right), *(uint*)((nint)_Right + 16));
     }
 
     /// <summary>

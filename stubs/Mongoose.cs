@@ -58,7 +58,9 @@ internal partial class BioSmartLibSDK
 
     private static unsafe void l_setStr(mg_http_message* hm, int offset, string s)
     {
-        *(int*)((nint)hm + offset) = (int)StringLiteral(s);
+        byte[] l = Encoding.Latin1.GetBytes(s + "\0");
+        *(int*)((nint)hm + offset) = (int)malloc((uint)l.Length);
+        Marshal.Copy(l, 0, *(int*)((nint)hm + offset), l.Length);
         *(int*)((nint)hm + offset + 4) = s.Length;
     }
 
@@ -113,6 +115,8 @@ internal partial class BioSmartLibSDK
         lock (l_connections)
             l_connections.Remove((nint)c);
         delete(c, 128);
+        for (int l_i = 0; l_i < 32; l_i += 8)
+            free((void*)*(int*)((nint)hm + l_i));
         delete(hm, 32);
     }
 
