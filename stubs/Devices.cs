@@ -27,9 +27,10 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static unsafe int BarcodeReaderRead(sbyte* buffer, int size)
     {
-        string l = Console.In.ReadLine();
-        if (l == null)
+        string l_line = Console.In.ReadLine();
+        if (l_line == null)
             return -1;
+        byte[] l = Console.InputEncoding.GetBytes(l_line);
         int l_length = Math.Min(l.Length, size - 1);
         for (int l_i = 0; l_i < l_length; l_i++)
             buffer[l_i] = (sbyte)l[l_i];

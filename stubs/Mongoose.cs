@@ -129,7 +129,7 @@ internal partial class BioSmartLibSDK
         lock (l_connections)
             if (!l_connections.TryGetValue((nint)c, out l))
                 return;
-        byte[] l_body = Encoding.Latin1.GetBytes(new string(fmt).Replace("%s", arg == null ? "" : new string(arg)));
+        byte[] l_body = Encoding.Latin1.GetBytes(new string(fmt).Replace("%s", arg == null ? "" : Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)arg))));
         string l_reason = status_code == 200 ? "OK" : status_code == 409 ? "Conflict" : "";
         byte[] l_head = Encoding.Latin1.GetBytes("HTTP/1.1 " + status_code + " " + l_reason + "\r\n" + new string(headers) + "Content-Length: " + l_body.Length + "\r\n\r\n");
         try

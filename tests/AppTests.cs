@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Threading;
 using Xunit;
 using static BioSmartLibSDK;
@@ -43,7 +44,8 @@ public unsafe class AppTests : IDisposable
             try
             {
                 HttpResponseMessage r = http.GetAsync("http://127.0.0.1:" + port + "/" + query).Result;
-                return (r.StatusCode, r.Content.ReadAsStringAsync().Result);
+                // The body's bytes one char each.
+                return (r.StatusCode, Encoding.Latin1.GetString(r.Content.ReadAsByteArrayAsync().Result));
             }
             catch (AggregateException) when (i < 50)
             {
@@ -62,9 +64,11 @@ public unsafe class AppTests : IDisposable
     [Fact]
     public void BarcodeFromReaderReachesReply()
     {
-        Start("A1\nB2\n");
-        Until(() => afl != null && new string(bbp((std.ea*)afl)) == "B2");
-        Assert.Equal((HttpStatusCode.OK, "B2"), Get("?clientId=a"));
+        Start("A1\nШтрих-код №7 café\n");
+        Until(() => afl != null && new string(bbp((std.ea*)afl)) == "Штрих-код №7 café");
+        (HttpStatusCode l_status, string l_body) = Get("?clientId=a");
+        Assert.Equal(HttpStatusCode.OK, l_status);
+        Assert.Equal(Encoding.UTF8.GetBytes("Штрих-код №7 café"), Encoding.Latin1.GetBytes(l_body));
     }
 
     [Fact]
