@@ -152,7 +152,7 @@ internal partial class BioSmartLibSDK
             return -2;
         *dst = 0;
         string l_name = new string(name);
-        foreach (string l in new string((sbyte*)*(int*)buf, 0, *(int*)((nint)buf + 4)).Split('&'))
+        foreach (string l in new string((sbyte*)*(int*)buf, 0, *(int*)((nint)buf + 4), Encoding.Latin1).Split('&'))
         {
             int l_eq = l.IndexOf('=');
             if (l_eq < 0 || l.Substring(0, l_eq) != l_name)

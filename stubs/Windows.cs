@@ -255,7 +255,8 @@ internal partial class BioSmartLibSDK
             switch (Msg)
             {
                 case WM_SETTEXT:
-                    l.text = new string((sbyte*)lParam);
+                    // One char a byte, so that WM_GETTEXT gives the same bytes back.
+                    l.text = System.Text.Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)lParam));
                     return 1;
                 case WM_GETTEXTLENGTH:
                     return l.text.Length;

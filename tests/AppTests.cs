@@ -117,11 +117,13 @@ public unsafe class AppTests : IDisposable
         Until(() => GetActiveWindow() == null);
     }
 
+    static string Latin1(sbyte* p) => Encoding.Latin1.GetString(System.Runtime.InteropServices.MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)p));
+
     static string Text(HWND__* item)
     {
         sbyte* l = (sbyte*)@new(64);
         SendMessageA(item, WM_GETTEXT, 64, (int)l);
-        return new string(l);
+        return Latin1(l);
     }
 
     HWND__* OpenSettings() => OpenedDialog(WM_TRAYICON, 0, (int)WM_LBUTTONDBLCLK);
@@ -133,23 +135,23 @@ public unsafe class AppTests : IDisposable
         HWND__* dlg = OpenSettings();
         Assert.Equal(1, SendMessageA(GetDlgItem(dlg, 1001), CB_GETCURSEL, 0, 0));
         SendMessageA(GetDlgItem(dlg, 1001), CB_SETCURSEL, 0, 0);
-        SendMessageA(GetDlgItem(dlg, 1000), WM_SETTEXT, 0, (int)StringLiteral("COM3"));
+        SendMessageA(GetDlgItem(dlg, 1000), WM_SETTEXT, 0, (int)StringLiteral("COM3 é"));
         SendMessageA(GetDlgItem(dlg, 1002), BM_SETCHECK, 1, 0);
         Press(dlg, 1);
         nint app = (nint)theApp;
         Until(() => *(int*)(app + 200) == 866);
-        Assert.Equal("COM3", new string((sbyte*)*(int*)(app + 204)));
+        Assert.Equal("COM3 é", Latin1((sbyte*)*(int*)(app + 204)));
         Assert.Equal(1, *(int*)(app + 212));
 
         dlg = OpenSettings();
         Assert.Equal(0, SendMessageA(GetDlgItem(dlg, 1001), CB_GETCURSEL, 0, 0));
-        Assert.Equal("COM3", Text(GetDlgItem(dlg, 1000)));
+        Assert.Equal("COM3 é", Text(GetDlgItem(dlg, 1000)));
         Assert.Equal(1, SendMessageA(GetDlgItem(dlg, 1002), BM_GETCHECK, 0, 0));
         SendMessageA(GetDlgItem(dlg, 1001), CB_SETCURSEL, 1, 0);
         SendMessageA(GetDlgItem(dlg, 1000), WM_SETTEXT, 0, (int)StringLiteral("COM9"));
         Press(dlg, 2);
         Assert.Equal(866, *(int*)(app + 200));
-        Assert.Equal("COM3", new string((sbyte*)*(int*)(app + 204)));
+        Assert.Equal("COM3 é", Latin1((sbyte*)*(int*)(app + 204)));
     }
 
     [Fact]
