@@ -468,10 +468,10 @@ internal partial class BioSmartLibSDK
         CSettingsDlg* l;
         l = (CSettingsDlg*)((nint)a + 208);
         DDX_Control(pDX, 1001, (CWnd*)l);
-        // The stored index is pushed into the first combo on every exchange, in both directions,
-        // after DDX_Control has attached it.
+        // The stored indexes are pushed into the combos on every exchange, in both directions,
+        // after DDX_Control has attached the first.
         civ((CComboBox*)l, *(int*)((nint)a + 468));
-        civ((CComboBox*)((nint)a + 336), 1);
+        civ((CComboBox*)((nint)a + 336), *(int*)((nint)a + 472));
         DDX_Check(pDX, 1002, (int*)((nint)a + 476));
     }
 
