@@ -54,7 +54,7 @@ internal partial class BioSmartLibSDK
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool GuidEquals(_GUID* guidOne, _GUID* guidOther)
     {
-        return (byte)((BioSmartLibSDK.IsEqualGUID(guidOne, guidOther) == 0) ? 0 : 1) != 0;
+        return BioSmartLibSDK.IsEqualGUID(guidOne, guidOther) != 0;
     }
 
     internal static int abs(int _X)
@@ -145,7 +145,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static void BitmapDestroy(Gdiplus.Bitmap* self)
     {
-        BioSmartLibSDK.bvh((Gdiplus.Image*)(void*)self);
+        BioSmartLibSDK.bvh((Gdiplus.Image*)self);
     }
 
     internal unsafe static void GdiplusReleaseShared()
@@ -163,22 +163,22 @@ internal partial class BioSmartLibSDK
     internal unsafe static void InitGdiplusIncreaseImageCount(ATL.CImage.CInitGDIPlus* self)
     {
         ATL.CImage.CInitGDIPlus* ptr = (ATL.CImage.CInitGDIPlus*)((byte*)self + 4);
-        BioSmartLibSDK.EnterCriticalSection((_RTL_CRITICAL_SECTION*)(void*)ptr);
+        BioSmartLibSDK.EnterCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
         *(int*)((byte*)self + 28) += 1;
-        BioSmartLibSDK.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)(void*)ptr);
+        BioSmartLibSDK.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
     }
 
     internal unsafe static void InitGdiplusDecreaseImageCount(ATL.CImage.CInitGDIPlus* self)
     {
         ATL.CImage.CInitGDIPlus* ptr = (ATL.CImage.CInitGDIPlus*)((byte*)self + 4);
-        BioSmartLibSDK.EnterCriticalSection((_RTL_CRITICAL_SECTION*)(void*)ptr);
-        *(int*)((byte*)self + 28) += -1;
+        BioSmartLibSDK.EnterCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        *(int*)((byte*)self + 28) -= 1;
         // The last image to go away triggers bjq on this instance while the lock is still held.
         if (*(int*)((byte*)self + 28) == 0)
         {
             BioSmartLibSDK.bjq(self);
         }
-        BioSmartLibSDK.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)(void*)ptr);
+        BioSmartLibSDK.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
     }
 
     internal unsafe static void ImageAttach(ATL.CImage* self, HBITMAP__* hBitmap, ATL.CImage.DIBOrientation eOrientation)
@@ -192,7 +192,7 @@ internal partial class BioSmartLibSDK
         // Nothing is deleted when no bitmap is attached.
         if (*(int*)((byte*)self + 4) != 0)
         {
-            BioSmartLibSDK.DeleteObject((void*)BioSmartLibSDK.ImageDetach(self));
+            BioSmartLibSDK.DeleteObject(BioSmartLibSDK.ImageDetach(self));
         }
     }
 
@@ -243,8 +243,7 @@ internal partial class BioSmartLibSDK
     internal unsafe static bool ThreadJoinable(std.thread* self)
     {
         // A non-zero thread id at offset 4 marks the thread as joinable.
-        int result = (*(int*)((byte*)self + 4) != 0) ? 1 : 0;
-        return (byte)result != 0;
+        return *(int*)((byte*)self + 4) != 0;
     }
 
     internal unsafe static void DbRecordSetId(DbRecord* self, uint a_id)
@@ -256,7 +255,7 @@ internal partial class BioSmartLibSDK
     internal unsafe static bool SslCertUpdaterIsConfigured(SslCertUpdater* self)
     {
         // Configured means the string at the start of the updater is not empty.
-        return (byte)((!BioSmartLibSDK.brs((std.ct*)(void*)self)) ? 1 : 0) != 0;
+        return !BioSmartLibSDK.brs((std.ct*)self);
     }
 
     internal unsafe static void HttpEventHandler(mg_connection* nc, int ev, void* ev_data)
@@ -272,18 +271,18 @@ internal partial class BioSmartLibSDK
     {
         std.iy* ptr = (std.iy*)((byte*)self + 112);
         BioSmartLibSDK.bze(ptr);
-        BioSmartLibSDK.cvo((std.dw*)(void*)ptr);
+        BioSmartLibSDK.cvo((std.dw*)ptr);
     }
 
     internal unsafe static std.iz* StreamQueueConstruct(std.iz* self)
     {
-        BioSmartLibSDK.bza((std.je*)(void*)self);
+        BioSmartLibSDK.bza((std.je*)self);
         return self;
     }
 
     internal unsafe static void StreamQueueDestroy(std.iz* self)
     {
-        BioSmartLibSDK.byz((std.je*)(void*)self);
+        BioSmartLibSDK.byz((std.je*)self);
     }
 
     internal unsafe static std.mutex* MutexInit(std.mutex* self)
@@ -437,7 +436,7 @@ internal partial class BioSmartLibSDK
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool StringNotEquals(std.ct* _Left, sbyte* _Right)
     {
-        return (byte)((!BioSmartLibSDK.StringEquals(_Left, _Right)) ? 1 : 0) != 0;
+        return !BioSmartLibSDK.StringEquals(_Left, _Right);
     }
 
     internal unsafe static std.thread* ThreadStartLambda11(std.thread* self, g.__l11.ja* _Fx)
@@ -479,23 +478,23 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static void StreamQueuePop(std.iz* self)
     {
-        BioSmartLibSDK.DequePopFront((std.je*)(void*)self);
+        BioSmartLibSDK.DequePopFront((std.je*)self);
     }
 
     internal unsafe static void StreamQueuePush(std.iz* self, IStream** _Val)
     {
-        BioSmartLibSDK.DequePushBack((std.je*)(void*)self, _Val);
+        BioSmartLibSDK.DequePushBack((std.je*)self, _Val);
     }
 
     internal unsafe static IStream** StreamQueueFront(std.iz* self)
     {
-        return BioSmartLibSDK.DequeFront((std.je*)(void*)self);
+        return BioSmartLibSDK.DequeFront((std.je*)self);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool StreamQueueEmpty(std.iz* self)
     {
-        return BioSmartLibSDK.DequeEmpty((std.je*)(void*)self);
+        return BioSmartLibSDK.DequeEmpty((std.je*)self);
     }
 
     internal unsafe static int StringCompareRange(std.ct* self, uint _Off, uint _Nx, sbyte* _Ptr)
@@ -612,12 +611,12 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.ji* DequeGetData(std.je* self)
     {
-        return (std.ji*)(void*)self;
+        return (std.ji*)self;
     }
 
     internal unsafe static std.jg* DequeGetAllocator(std.je* self)
     {
-        return BioSmartLibSDK.DequePairGetFirst((std.jh*)(void*)self);
+        return BioSmartLibSDK.DequePairGetFirst((std.jh*)self);
     }
 
     internal unsafe static void DequeTidy(std.je* self)
@@ -645,17 +644,16 @@ internal partial class BioSmartLibSDK
         uint off = *BioSmartLibSDK.DequeOffsetRef(self);
         IStream** ptr = BioSmartLibSDK.cbj(data, off);
         BioSmartLibSDK.DestroyStreamSlot(BioSmartLibSDK.DequeGetAllocator(self), ptr);
-        *(int*)BioSmartLibSDK.DequeSizeRef(self) += -1;
+        *BioSmartLibSDK.DequeSizeRef(self) -= 1;
         // When the queue empties the offset is reset to 0 so new pushes start at the first block
         // again.
-        if (*(int*)BioSmartLibSDK.DequeSizeRef(self) == 0)
+        if (*BioSmartLibSDK.DequeSizeRef(self) == 0)
         {
             *BioSmartLibSDK.DequeOffsetRef(self) = 0u;
         }
         else
         {
-            int* ptr2 = (int*)BioSmartLibSDK.DequeOffsetRef(self);
-            *ptr2 = *ptr2 + 1;
+            *BioSmartLibSDK.DequeOffsetRef(self) += 1;
         }
     }
 
@@ -674,7 +672,7 @@ internal partial class BioSmartLibSDK
     internal unsafe static bool DequeEmpty(std.je* self)
     {
         // Empty exactly when the stored element count at offset 16 is zero.
-        return (byte)((*(int*)BioSmartLibSDK.DequeSizeValue(self) != 0) ? 0 : 1) != 0;
+        return *BioSmartLibSDK.DequeSizeValue(self) == 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -688,7 +686,7 @@ internal partial class BioSmartLibSDK
     internal unsafe static void* SafeAllocaNodeData(ATL._ATL_SAFE_ALLOCA_IMPL.gz.CAtlSafeAllocBufferNode* self)
     {
         // User data starts right after the 8-byte node header.
-        return (void*)((byte*)self + 8);
+        return (byte*)self + 8;
     }
 
     internal unsafe static bool* ForwardBoolPtr(bool* _Val)
@@ -708,7 +706,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static void ConstructProxy(std._Container_proxy* _Obj, std._Container_base12** container)
     {
-        void* ptr = BioSmartLibSDK.@new(8u, (void*)BioSmartLibSDK.ForwardProxyVal(_Obj));
+        void* ptr = BioSmartLibSDK.@new(8u, BioSmartLibSDK.ForwardProxyVal(_Obj));
         std._Container_base12** ptr2 = BioSmartLibSDK.ForwardContainerBase(container);
         BioSmartLibSDK.ContainerProxyInit((std._Container_proxy*)ptr, *ptr2);
     }
@@ -731,7 +729,7 @@ internal partial class BioSmartLibSDK
     {
         if (*(std.jm**)self != null)
         {
-            BioSmartLibSDK.Lambda2Delete(BioSmartLibSDK.Lambda2DeleterGet((std.jq*)(void*)self), *(std.jm**)self);
+            BioSmartLibSDK.Lambda2Delete(BioSmartLibSDK.Lambda2DeleterGet((std.jq*)self), *(std.jm**)self);
         }
     }
 
@@ -744,7 +742,7 @@ internal partial class BioSmartLibSDK
     {
         if (*(std.jn**)self != null)
         {
-            BioSmartLibSDK.Lambda11Delete(BioSmartLibSDK.Lambda11DeleterGet((std.js*)(void*)self), *(std.jn**)self);
+            BioSmartLibSDK.Lambda11Delete(BioSmartLibSDK.Lambda11DeleterGet((std.js*)self), *(std.jn**)self);
         }
     }
 
@@ -757,18 +755,18 @@ internal partial class BioSmartLibSDK
     {
         if (*(std.jo**)self != null)
         {
-            BioSmartLibSDK.TupleDelete(BioSmartLibSDK.TupleDeleterGet((std.ju*)(void*)self), *(std.jo**)self);
+            BioSmartLibSDK.TupleDelete(BioSmartLibSDK.TupleDeleterGet((std.ju*)self), *(std.jo**)self);
         }
     }
 
     internal unsafe static std.jg* DequePairGetFirst(std.jh* self)
     {
-        return (std.jg*)(void*)self;
+        return (std.jg*)self;
     }
 
     internal unsafe static std.ji* DequeValInit(std.ji* self)
     {
-        BioSmartLibSDK.ContainerBaseInit((std._Container_base12*)(void*)self);
+        BioSmartLibSDK.ContainerBaseInit((std._Container_base12*)self);
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
         *(int*)((byte*)self + 12) = 0;
@@ -812,7 +810,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static void DequeOrphanAll(std.je* self)
     {
-        BioSmartLibSDK.ContainerOrphanAll((std._Container_base12*)(void*)BioSmartLibSDK.DequeGetData(self));
+        BioSmartLibSDK.ContainerOrphanAll((std._Container_base12*)BioSmartLibSDK.DequeGetData(self));
     }
 
     internal unsafe static void DequePopBack(std.je* self)
@@ -822,9 +820,9 @@ internal partial class BioSmartLibSDK
         uint off2 = *BioSmartLibSDK.DequeSizeRef(self) + off;
         IStream** ptr = BioSmartLibSDK.cbj(BioSmartLibSDK.DequeGetData(self), off2);
         BioSmartLibSDK.DestroyStreamSlot(BioSmartLibSDK.DequeGetAllocator(self), ptr);
-        *(int*)BioSmartLibSDK.DequeSizeRef(self) += -1;
+        *BioSmartLibSDK.DequeSizeRef(self) -= 1;
         // Same reset as in DequePopFront; with elements left the front offset stays unchanged.
-        if (*(int*)BioSmartLibSDK.DequeSizeRef(self) == 0)
+        if (*BioSmartLibSDK.DequeSizeRef(self) == 0)
         {
             *BioSmartLibSDK.DequeOffsetRef(self) = 0u;
         }
@@ -863,14 +861,13 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jn* Lambda11FunctionInit(std.jn* self, g.__l11.ja* _This_arg)
     {
-        g.__l11.ja* ptr = BioSmartLibSDK.ForwardLambda11(_This_arg);
-        BioSmartLibSDK.Lambda11FunctionConstruct(self, default(std._Exact_args_t), ptr);
+        BioSmartLibSDK.Lambda11FunctionConstruct(self, default(std._Exact_args_t), BioSmartLibSDK.ForwardLambda11(_This_arg));
         return self;
     }
 
     internal unsafe static g.__l11.ja* Lambda11FunctionGet(std.jn* _Tuple)
     {
-        return (g.__l11.ja*)(void*)_Tuple;
+        return (g.__l11.ja*)_Tuple;
     }
 
     internal unsafe static g.__l11.ja* ForwardLambda11Arg(g.__l11.ja* _Arg)
@@ -885,14 +882,13 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jm* Lambda2FunctionInit(std.jm* self, g.__l2.jb* _This_arg)
     {
-        g.__l2.jb* ptr = BioSmartLibSDK.ForwardLambda2(_This_arg);
-        BioSmartLibSDK.Lambda2FunctionConstruct(self, default(std._Exact_args_t), ptr);
+        BioSmartLibSDK.Lambda2FunctionConstruct(self, default(std._Exact_args_t), BioSmartLibSDK.ForwardLambda2(_This_arg));
         return self;
     }
 
     internal unsafe static g.__l2.jb* Lambda2FunctionGet(std.jm* _Tuple)
     {
-        return (g.__l2.jb*)(void*)_Tuple;
+        return (g.__l2.jb*)_Tuple;
     }
 
     internal unsafe static g.__l2.jb* ForwardLambda2Arg(g.__l2.jb* _Arg)
@@ -922,7 +918,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static void ConstructStreamSlot(std.jg* allocator, IStream** _Ptr, IStream** value)
     {
-        void* ptr = BioSmartLibSDK.@new(4u, (void*)_Ptr);
+        void* ptr = BioSmartLibSDK.@new(4u, _Ptr);
         IStream** ptr2 = BioSmartLibSDK.ForwardStream(value);
         *(IStream**)ptr = *ptr2;
     }
@@ -981,7 +977,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jr* Lambda2DeleterGet(std.jq* self)
     {
-        return (std.jr*)(void*)self;
+        return (std.jr*)self;
     }
 
     internal unsafe static void Lambda2Delete(std.jr* self, std.jm* _Ptr)
@@ -994,7 +990,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jt* Lambda11DeleterGet(std.js* self)
     {
-        return (std.jt*)(void*)self;
+        return (std.jt*)self;
     }
 
     internal unsafe static void Lambda11Delete(std.jt* self, std.jn* _Ptr)
@@ -1007,7 +1003,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jv* TupleDeleterGet(std.ju* self)
     {
-        return (std.jv*)(void*)self;
+        return (std.jv*)self;
     }
 
     internal unsafe static void TupleDelete(std.jv* self, std.jo* _Ptr)
@@ -1041,7 +1037,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.ji* DequeGetDataConst(std.je* self)
     {
-        return (std.ji*)(void*)self;
+        return (std.ji*)self;
     }
 
     internal unsafe static int DequeGetBlock(std.je* self, uint _Off)
@@ -1109,8 +1105,8 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jn* Lambda11FunctionConstruct(std.jn* self, std._Exact_args_t tag, g.__l11.ja* _This_arg)
     {
-        BioSmartLibSDK.FunctionBaseInit((std.cr*)(void*)self, default(std._Exact_args_t));
-        BioSmartLibSDK.Lambda11WrapperInit((std.jw*)(void*)self, BioSmartLibSDK.ForwardLambda11(_This_arg));
+        BioSmartLibSDK.FunctionBaseInit((std.cr*)self, default(std._Exact_args_t));
+        BioSmartLibSDK.Lambda11WrapperInit((std.jw*)self, BioSmartLibSDK.ForwardLambda11(_This_arg));
         return self;
     }
 
@@ -1123,8 +1119,8 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jm* Lambda2FunctionConstruct(std.jm* self, std._Exact_args_t tag, g.__l2.jb* _This_arg)
     {
-        BioSmartLibSDK.FunctionBaseInit((std.cr*)(void*)self, default(std._Exact_args_t));
-        BioSmartLibSDK.Lambda2WrapperInit((std.jx*)(void*)self, BioSmartLibSDK.ForwardLambda2(_This_arg));
+        BioSmartLibSDK.FunctionBaseInit((std.cr*)self, default(std._Exact_args_t));
+        BioSmartLibSDK.Lambda2WrapperInit((std.jx*)self, BioSmartLibSDK.ForwardLambda2(_This_arg));
         return self;
     }
 
@@ -1137,8 +1133,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static IStream*** AllocateMapAt(std.jp* _Al, uint* _Count)
     {
-        uint num = *_Count;
-        return BioSmartLibSDK.AllocateMap(_Al, num);
+        return BioSmartLibSDK.AllocateMap(_Al, *_Count);
     }
 
     internal unsafe static IStream*** UnwrapMapIterator(IStream**** _It)
@@ -1177,7 +1172,7 @@ internal partial class BioSmartLibSDK
     {
         int* ptr2 = BioSmartLibSDK.bdz(boundValue);
         std.jc* ptr = BioSmartLibSDK.ForwardBoolRef(boundRef);
-        BioSmartLibSDK.cfa((std.ka*)(void*)self, default(std._Exact_args_t), ptr, ptr2);
+        BioSmartLibSDK.cfa((std.ka*)self, default(std._Exact_args_t), ptr, ptr2);
         BioSmartLibSDK.cfb((std.kb*)((byte*)self + 8), BioSmartLibSDK.ForwardBoolRef(_This_arg));
         return self;
     }
@@ -1194,7 +1189,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jw* Lambda11WrapperInit(std.jw* self, g.__l11.ja* _Arg)
     {
-        BioSmartLibSDK.bxo((g.__l11.ja*)(void*)self, BioSmartLibSDK.ForwardLambda11(_Arg));
+        BioSmartLibSDK.bxo((g.__l11.ja*)self, BioSmartLibSDK.ForwardLambda11(_Arg));
         return self;
     }
 
@@ -1205,7 +1200,7 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jx* Lambda2WrapperInit(std.jx* self, g.__l2.jb* _Arg)
     {
-        BioSmartLibSDK.bxq((g.__l2.jb*)(void*)self, BioSmartLibSDK.ForwardLambda2(_Arg));
+        BioSmartLibSDK.bxq((g.__l2.jb*)self, BioSmartLibSDK.ForwardLambda2(_Arg));
         return self;
     }
 
@@ -1247,6 +1242,6 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static std.jg* DequeGetAllocatorConst(std.je* self)
     {
-        return BioSmartLibSDK.dbw((std.jh*)(void*)self);
+        return BioSmartLibSDK.dbw((std.jh*)self);
     }
 }
