@@ -51,7 +51,7 @@ internal partial class BioSmartLibSDK
         {
             int l_tmp;
             TiXmlStringAllocate((TiXmlString*)&l_tmp, atp(a), cap);
-            memmove((void*)ckx((TiXmlString*)&l_tmp), (void*)ckx(a), atp(a));
+            memmove(ckx((TiXmlString*)&l_tmp), ckx(a), atp(a));
             ckq(a, (TiXmlString*)&l_tmp);
             TiXmlStringDestroy((TiXmlString*)&l_tmp);
         }
@@ -68,13 +68,13 @@ internal partial class BioSmartLibSDK
         {
             int l_tmp;
             TiXmlStringAllocate((TiXmlString*)&l_tmp, len, len);
-            memmove((void*)ckx((TiXmlString*)&l_tmp), (void*)str, len);
+            memmove(ckx((TiXmlString*)&l_tmp), str, len);
             ckq(a, (TiXmlString*)&l_tmp);
             TiXmlStringDestroy((TiXmlString*)&l_tmp);
         }
         else
         {
-            memmove((void*)ckx(a), (void*)str, len);
+            memmove(ckx(a), str, len);
             ckr(a, len);
         }
         return a;

@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 internal partial class BioSmartLibSDK
 {
     internal static unsafe std.ka* cfa(std.ka* a, std._Exact_args_t __unnamed000, std.jc* _This_arg, int* b)
@@ -51,7 +53,7 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe uint cfk(CFrameWnd* a)
     {
-        return (uint)(*(int*)((nint)a + 212));
+        return *(uint*)((nint)a + 212);
     }
 
     internal static unsafe void cfl(HttpServer* a, int a_fingeredDevice)
@@ -69,7 +71,7 @@ internal partial class BioSmartLibSDK
         return dby(a);
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool cfn(CScannerCommands *a)
     {
         return *(byte*)((nint)a + 52) != 0;
@@ -138,7 +140,7 @@ internal partial class BioSmartLibSDK
         cs->style = 12877824;
         // Clears only bit 0x200 of the extended style and keeps every other extended bit.
         cs->dwExStyle = cs->dwExStyle & 0xFFFFFDFFu;
-        cs->lpszClass = AfxRegisterWndClass(0, (void*)0, 0, 0);
+        cs->lpszClass = AfxRegisterWndClass(0, null, 0, 0);
         return 1;
     }
 
@@ -185,7 +187,7 @@ internal partial class BioSmartLibSDK
                 // h becomes true only after the constructor returns, so a throwing constructor
                 // frees the raw 364-byte block here instead of leaking it.
                 if (!h)
-                    delete((void*)b, 364U);
+                    delete(b, 364U);
             }
             *(int*)((nint)a + 448) = (int)c;
         }
@@ -324,7 +326,7 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe void cho(std.kn* a, std.kk* _Ptr)
     {
-        delete((void*)_Ptr, 4);
+        delete(_Ptr, 4);
     }
 
     internal static unsafe std.kp* chp(std.ko* a)
@@ -334,7 +336,7 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe void chq(std.kp* a, std.kl* _Ptr)
     {
-        delete((void*)_Ptr, 8);
+        delete(_Ptr, 8);
     }
 
     internal static unsafe std.kl* chr(std.kl* a, std._Exact_args_t __unnamed000, i.__l19.kg* _This_arg)
@@ -423,9 +425,8 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe std.cv* axd(std.cv* a, std.cv* _Right)
     {
-        char* l_ptr;
         uint length = (uint)(*(int*)((nint)_Right + 16));
-        l_ptr = bbk((std.dz*)_Right);
+        char* l_ptr = bbk((std.dz*)_Right);
         return axd(a, l_ptr, length);
     }
 
@@ -444,15 +445,14 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe int ciu(CComboBox *a)
     {
-        // Message 327 is CB_GETCURSEL; it returns -1 (CB_ERR) when the list has no selection.
-        return SendMessage((HWND__*)*(int*)((nint)a + 32), 327u, 0, 0);
+        // CB_GETCURSEL returns -1 (CB_ERR) when the list has no selection.
+        return SendMessage((HWND__*)*(int*)((nint)a + 32), CB_GETCURSEL, 0, 0);
     }
 
     internal static unsafe int civ(CComboBox* a, int nSelect)
     {
-        // Message 334 is CB_SETCURSEL; an index outside the list clears the selection instead of
-        // failing loudly.
-        return SendMessage((HWND__*)*(int*)((nint)a + 32), 334u, (uint)nSelect, 0);
+        // An index outside the list clears the selection instead of failing loudly.
+        return SendMessage((HWND__*)*(int*)((nint)a + 32), CB_SETCURSEL, (uint)nSelect, 0);
     }
 
     internal static unsafe CRuntimeClass* ciw()
@@ -486,13 +486,7 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static unsafe void cjf(CSettingsDlg* a, int encoding)
     {
-        int c;
-        if (encoding != 866)
-            c = 1;
-        else
-            c = 0;
-        int b = c;
-        *(int*)((nint)a + 468) = b;
+        *(int*)((nint)a + 468) = encoding != 866 ? 1 : 0;
     }
 
     /// <summary>
@@ -501,12 +495,7 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static unsafe int cjg(CSettingsDlg *a)
     {
-        int b;
-        if (*(int*)((nint)a + 468) != 0)
-            b = 1251;
-        else
-            b = 866;
-        return b;
+        return *(int*)((nint)a + 468) != 0 ? 1251 : 866;
     }
 
     /// <summary>
@@ -561,7 +550,7 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe void* cjp(CWinApp *a)
     {
-        return (void*)0;
+        return null;
     }
 
     internal static unsafe uint cjq(CWinApp *a)
@@ -629,14 +618,13 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static unsafe sbyte* ckm(sbyte *_First, sbyte *_Last, sbyte _Val)
     {
-        return (sbyte*)__std_find_last_trivial_1((void*)_First, (void*)_Last, (byte)_Val);
+        return (sbyte*)__std_find_last_trivial_1(_First, _Last, (byte)_Val);
     }
 
     internal static unsafe TiXmlString* cko(TiXmlString* a, TiXmlString* suffix)
     {
-        sbyte* l_ptr;
         uint length = atp(suffix);
-        l_ptr = ckx(suffix);
+        sbyte* l_ptr = ckx(suffix);
         return ckv(a, l_ptr, length);
     }
 
@@ -659,7 +647,7 @@ internal partial class BioSmartLibSDK
         uint b = atp(a) + len;
         if (b > ckp(a))
             ckt(a, ckp(a) + b);
-        memmove((void*)cks(a), (void*)str, len);
+        memmove(cks(a), str, len);
         // The length is raised only after the bytes are copied in.
         ckr(a, b);
         return a;
@@ -675,7 +663,7 @@ internal partial class BioSmartLibSDK
         {
             do
             {
-                l = (sbyte*)((nint)l + 1);
+                l++;
             } while (*l != 0);
         }
         int length = (int)((nint)l - (nint)copy);
@@ -684,9 +672,8 @@ internal partial class BioSmartLibSDK
 
     internal static unsafe TiXmlString* ckw(TiXmlString* a, TiXmlString* copy)
     {
-        sbyte* l_ptr;
         uint length = atp(copy);
-        l_ptr = ckx(copy);
+        sbyte* l_ptr = ckx(copy);
         return cku(a, l_ptr, length);
     }
 
@@ -697,7 +684,7 @@ internal partial class BioSmartLibSDK
         {
             do
             {
-                l = (sbyte*)((nint)l + 1);
+                l++;
             } while (*l != 0);
         }
         int length = (int)((nint)l - (nint)suffix);
@@ -738,8 +725,8 @@ internal partial class BioSmartLibSDK
         while (l_ch != 0)
         {
             if (l_ch == tofind)
-                return (uint)(int)((nint)l - (nint)ckx(a));
-            l = (sbyte*)((nint)l + 1);
+                return (uint)((nint)l - (nint)ckx(a));
+            l++;
             l_ch = *l;
         }
         return akt;
@@ -826,24 +813,14 @@ internal partial class BioSmartLibSDK
     /// </summary>
     internal static unsafe TiXmlAttribute* clu(TiXmlAttributeSet* a)
     {
-        uint l_next = (uint)(*(int*)((nint)a + 32));
-        uint result;
-        if ((int)l_next != (nint)a)
-            result = l_next;
-        else
-            result = 0;
-        return (TiXmlAttribute*)result;
+        TiXmlAttribute* l_next = (TiXmlAttribute*)*(int*)((nint)a + 32);
+        return l_next != (TiXmlAttribute*)a ? l_next : null;
     }
 
     internal static unsafe TiXmlAttribute* dcc(TiXmlAttributeSet* a)
     {
-        uint l_next = (uint)(*(int*)((nint)a + 32));
-        uint result;
-        if ((int)l_next != (nint)a)
-            result = l_next;
-        else
-            result = 0;
-        return (TiXmlAttribute*)result;
+        TiXmlAttribute* l_next = (TiXmlAttribute*)*(int*)((nint)a + 32);
+        return l_next != (TiXmlAttribute*)a ? l_next : null;
     }
 
     internal static unsafe TiXmlElement* clv(TiXmlElement* a)
@@ -876,7 +853,7 @@ internal partial class BioSmartLibSDK
         return a;
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool cmh(TiXmlDocument *a)
     {
         return *(byte*)((nint)a + 44) != 0;
@@ -970,7 +947,7 @@ internal partial class BioSmartLibSDK
         finally
         {
             if (!l)
-                delete((void*)l_ret);
+                delete(l_ret);
         }
         if (l_tmp == null)
             return null;
@@ -994,7 +971,7 @@ internal partial class BioSmartLibSDK
         finally
         {
             if (!l)
-                delete((void*)l_ret);
+                delete(l_ret);
         }
         if (l_tmp == null)
             return null;
@@ -1034,7 +1011,7 @@ internal partial class BioSmartLibSDK
         finally
         {
             if (!l)
-                delete((void*)l_ret);
+                delete(l_ret);
         }
         if (l_tmp == null)
             return null;
@@ -1078,7 +1055,7 @@ internal partial class BioSmartLibSDK
         finally
         {
             if (!l)
-                delete((void*)l_ret);
+                delete(l_ret);
         }
         if (l_tmp == null)
             return null;
@@ -1107,7 +1084,7 @@ internal partial class BioSmartLibSDK
         finally
         {
             if (!l)
-                delete((void*)l_ret);
+                delete(l_ret);
         }
         if (l_tmp == null)
             return null;
@@ -1165,7 +1142,7 @@ internal partial class BioSmartLibSDK
             finally
             {
                 if (!l_1)
-                    delete((void*)l_temp);
+                    delete(l_temp);
             }
             l = l_rtn;
             cnz(a, l_rtn);
@@ -1174,7 +1151,7 @@ internal partial class BioSmartLibSDK
         return l;
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static bool cod()
     {
         return amv;
@@ -1184,15 +1161,10 @@ internal partial class BioSmartLibSDK
     /// The byte cast keeps isspace from seeing a negative value for chars above 127; newline and
     /// carriage return count as space whatever the locale says.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static bool coe(sbyte c)
     {
-        int result;
-        if (isspace((byte)c) == 0 && c != 10 && c != 13)
-            result = 0;
-        else
-            result = 1;
-        return result != 0;
+        return isspace((byte)c) != 0 || c == 10 || c == 13;
     }
 
     /// <summary>
@@ -1215,7 +1187,7 @@ internal partial class BioSmartLibSDK
         *(int*)((nint)a + 16) = (int)doc;
     }
 
-    internal static unsafe void coi(TiXmlText* a, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool _cdata)
+    internal static unsafe void coi(TiXmlText* a, [MarshalAs(UnmanagedType.U1)] bool _cdata)
     {
         *(bool*)((nint)a + 44) = _cdata;
     }
