@@ -162,23 +162,23 @@ internal partial class BioSmartLibSDK
 
     internal unsafe static void InitGdiplusIncreaseImageCount(ATL.CImage.CInitGDIPlus* self)
     {
-        ATL.CImage.CInitGDIPlus* ptr = (ATL.CImage.CInitGDIPlus*)((byte*)self + 4);
-        BioSmartLibSDK.EnterCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        _RTL_CRITICAL_SECTION* section = (_RTL_CRITICAL_SECTION*)((byte*)self + 4);
+        BioSmartLibSDK.EnterCriticalSection(section);
         *(int*)((byte*)self + 28) += 1;
-        BioSmartLibSDK.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        BioSmartLibSDK.LeaveCriticalSection(section);
     }
 
     internal unsafe static void InitGdiplusDecreaseImageCount(ATL.CImage.CInitGDIPlus* self)
     {
-        ATL.CImage.CInitGDIPlus* ptr = (ATL.CImage.CInitGDIPlus*)((byte*)self + 4);
-        BioSmartLibSDK.EnterCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        _RTL_CRITICAL_SECTION* section = (_RTL_CRITICAL_SECTION*)((byte*)self + 4);
+        BioSmartLibSDK.EnterCriticalSection(section);
         *(int*)((byte*)self + 28) -= 1;
         // The last image to go away triggers bjq on this instance while the lock is still held.
         if (*(int*)((byte*)self + 28) == 0)
         {
             BioSmartLibSDK.bjq(self);
         }
-        BioSmartLibSDK.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        BioSmartLibSDK.LeaveCriticalSection(section);
     }
 
     internal unsafe static void ImageAttach(ATL.CImage* self, HBITMAP__* hBitmap, ATL.CImage.DIBOrientation eOrientation)
@@ -297,10 +297,10 @@ internal partial class BioSmartLibSDK
         // each one, so setting it stops the server within about one 1000 ms poll.
         if (*((byte*)self + 120) == 0)
         {
-            HttpServer* ptr = (HttpServer*)((byte*)self + 48);
+            mg_mgr* mgr = (mg_mgr*)((byte*)self + 48);
             do
             {
-                BioSmartLibSDK.mg_mgr_poll((mg_mgr*)ptr, 1000);
+                BioSmartLibSDK.mg_mgr_poll(mgr, 1000);
             }
             while (*((byte*)self + 120) == 0);
         }
